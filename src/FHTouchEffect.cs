@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class FHTouchEffect : MonoBehaviour
+{
+
+    private ParticleSystem m_Paticle;
+
+    void Start()
+    {
+        m_Paticle = GetComponent<ParticleSystem>();
+    }
+	
+	// Update is called once per frame
+	void Update ()
+    {
+        // Destroys the whole GameObject once the particle system stops, so every touch effect
+        // removes itself when it finishes.
+        if (m_Paticle.isStopped)
+        {
+            Destroy(this.gameObject);
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+using UnityEngine.UI;
+using CodeStage.AntiCheat.ObscuredTypes;
+
+public class GdprBtnControl : MonoBehaviour
+{
+	// Use this for initialization
+	void Start ()
+	{
+		bool europe = ObscuredPrefs.GetBool ("eucountry", false);
+		gameObject.SetActive (europe);
+
+		var btn = gameObject.GetComponent<Button> ();
+		btn.onClick.AddListener (delegate {
+			GameObject gdpr = GameObject.Find ("GDPR");
+			if (gdpr) {
+				GDPRManager gdprManger = gdpr.GetComponent<GDPRManager> ();
+				gdprManger.CheckGDPR ();
+			}
+		});
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+		
+	}
+}
