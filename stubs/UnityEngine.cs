@@ -502,8 +502,20 @@ namespace UnityEngine
         ChineseSimplified, ChineseTraditional, Unknown
     }
 
+    public enum AnimationBlendMode
+    {
+        Blend = 0,
+        Additive = 1
+    }
+
     public static class Application
     {
+        /// <summary>The folder of the running program.</summary>
+        public static string dataPath
+        {
+            get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); }
+        }
+
         public static SystemLanguage systemLanguage
         {
             get

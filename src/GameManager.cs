@@ -1,0 +1,20 @@
+using LuaInterface;
+using UnityEngine;
+
+/// <summary>
+/// The game's start, on the first GameObject of the game: registers itself, creates the Lua state,
+/// binds the wraps and runs the game's Lua entry.
+/// </summary>
+public class GameManager : MonoBehaviour
+{
+    public LuaState luaState;
+
+    void Awake()
+    {
+        AppFacade.Instance.AddManager("GameManager", this);
+        luaState = new LuaState();
+        luaState.Start();
+        LuaBinder.Bind(luaState);
+        luaState.DoFile(Application.dataPath + "/Lua/Main.lua");
+    }
+}

@@ -1,0 +1,16 @@
+using LuaInterface;
+
+public static class LuaBinder
+{
+    public static void Bind(LuaState L)
+    {
+        L.BeginModule(null);
+        L.BeginModule("UIHelper");
+        UIHelper_AdTimesContentWrap.Register(L);
+        L.EndModule();
+        L.BeginModule("UnityEngine");
+        UnityEngine_AnimationBlendModeWrap.Register(L);
+        L.EndModule();
+        L.EndModule();
+    }
+}
