@@ -1,4 +1,5 @@
 using LuaInterface;
+using SlimFrameWork;
 using UnityEngine;
 
 /// <summary>
@@ -7,6 +8,7 @@ using UnityEngine;
 /// </summary>
 public class GameManager : MonoBehaviour
 {
+    public static bool isMoreGameNow;
     public LuaState luaState;
 
     void Awake()
@@ -16,5 +18,13 @@ public class GameManager : MonoBehaviour
         luaState.Start();
         LuaBinder.Bind(luaState);
         luaState.DoFile(Application.dataPath + "/Lua/Main.lua");
+    }
+
+    /// <summary>
+    /// The player dismissed the version-low prompt: the Lua game goes on.
+    /// </summary>
+    public void VersionLowContinue()
+    {
+        Util.CallMethod("Global", "VersionLowContinue");
     }
 }

@@ -95,7 +95,7 @@ public class MoreGamePromotion : MonoBehaviour {
 		// The local _url hides the static property. The os parameter is fixed to aos whatever the
 		// platform is.
 		var _url = string.Format("http://crosspromo.example/Notify/ExtNotify.aspx?os=aos&id={0}&country={1}&screen=col", Application.identifier,
-			BF_DeviceLocale.GetCountry());
+			DeviceLocale.GetCountry());
 
 		StartCoroutine(SendGet(_url, callBacks));
 	}

@@ -190,6 +190,42 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
+        private readonly List<IEnumerator> coroutines = new List<IEnumerator>();
+
+        /// <summary>Runs the routine to its first yield, then once a frame after Update.</summary>
+        public void StartCoroutine(IEnumerator routine)
+        {
+            coroutines.Add(routine);
+            Step(routine);
+        }
+
+        internal void RunCoroutines()
+        {
+            foreach (IEnumerator routine in coroutines.ToArray())
+            {
+                CustomYieldInstruction wait = routine.Current as CustomYieldInstruction;
+                if (wait == null || !wait.keepWaiting)
+                {
+                    Step(routine);
+                }
+            }
+        }
+
+        void Step(IEnumerator routine)
+        {
+            try
+            {
+                if (routine.MoveNext())
+                {
+                    return;
+                }
+            }
+            catch (Exception e)
+            {
+                Debug.LogError(e);
+            }
+            coroutines.Remove(routine);
+        }
     }
 
     public class Transform : Component
@@ -301,6 +337,7 @@ namespace UnityEngine
                 if (b && b.enabled && b.gameObject.activeInHierarchy)
                 {
                     Invoke(b, "Update");
+                    b.RunCoroutines();
                 }
             }
             foreach (KeyValuePair<float, Object> request in destroyRequests.ToArray())
@@ -454,6 +491,10 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
+        {
+            return new Sprite();
+        }
     }
 
     public class Animator : Behaviour
@@ -508,8 +549,35 @@ namespace UnityEngine
         Additive = 1
     }
 
+    public enum NetworkReachability
+    {
+        NotReachable,
+        ReachableViaCarrierDataNetwork,
+        ReachableViaLocalAreaNetwork
+    }
+
+    public static class SystemInfo
+    {
+        /// <summary>This machine's id.</summary>
+        public static string deviceUniqueIdentifier
+        {
+            get { return File.Exists("/etc/machine-id") ? File.ReadAllText("/etc/machine-id").Trim() : Environment.MachineName; }
+        }
+    }
+
     public static class Application
     {
+        public static string identifier = "com.example.fishing";
+        public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        /// <summary>The last URL that OpenURL opened.</summary>
+        public static string openedURL;
+
+        public static void OpenURL(string url)
+        {
+            Console.WriteLine("OpenURL: " + url);
+            openedURL = url;
+        }
+
         /// <summary>The folder of the running program.</summary>
         public static string dataPath
         {

@@ -11,3 +11,13 @@ local fishOfGround = {
 function Global.GetFishListInfoForDropDownHelper(groundType)
     return table.concat(fishOfGround[groundType] or {}, "|")
 end
+
+-- The reward check's answer: 1 when a reward was granted, 0 or less when there was none.
+function Global.RewardCatchResult(result)
+    Global.rewardCatchResult = result
+end
+
+-- The player dismissed the version-low prompt and plays on.
+function Global.VersionLowContinue()
+    Global.versionLowContinued = true
+end

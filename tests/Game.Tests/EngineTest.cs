@@ -21,6 +21,7 @@ public abstract class EngineTest : IDisposable
         File.Delete(PlayerPrefs.path);
         Time.deltaTime = 1f / 60f;
         Time.timeScale = 1f;
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
     }
 
     protected GameObject New(string name = "go")
@@ -36,6 +37,17 @@ public abstract class EngineTest : IDisposable
         {
             Host.Frame();
         }
+    }
+
+    /// <summary>Runs frames until done holds, for five seconds at most.</summary>
+    protected static void RunUntil(Func<bool> done)
+    {
+        for (int i = 0; i < 1000 && !done(); i++)
+        {
+            Host.Frame();
+            System.Threading.Thread.Sleep(5);
+        }
+        Xunit.Assert.True(done(), "timed out");
     }
 
     protected static void SetCulture(string name)
