@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using LuaInterface;
 using SlimFrameWork;
 using UnityEngine;
@@ -10,6 +11,7 @@ public class GameManager : MonoBehaviour
 {
     public static bool isMoreGameNow;
     public LuaState luaState;
+    private Queue<ZPackage> uiQueue = new Queue<ZPackage>();
 
     void Awake()
     {
@@ -26,5 +28,33 @@ public class GameManager : MonoBehaviour
     public void VersionLowContinue()
     {
         Util.CallMethod("Global", "VersionLowContinue");
+    }
+
+    /// <summary>
+    /// Queues a server message for the Lua game; safe to call from the socket's thread.
+    /// </summary>
+    public void AddToUIQueue(ZPackage package)
+    {
+        lock (uiQueue)
+        {
+            uiQueue.Enqueue(package);
+        }
+    }
+
+    void Update()
+    {
+        while (true)
+        {
+            ZPackage package;
+            lock (uiQueue)
+            {
+                if (uiQueue.Count == 0)
+                {
+                    return;
+                }
+                package = uiQueue.Dequeue();
+            }
+            Util.CallMethod("Global", "OnSocketMessage", package.servername, package.type, package.number, package.code, package.luadata);
+        }
     }
 }

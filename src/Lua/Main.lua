@@ -21,3 +21,9 @@ end
 function Global.VersionLowContinue()
     Global.versionLowContinued = true
 end
+
+-- A message from a game server, in the order it arrived.
+Global.socketMessages = {}
+function Global.OnSocketMessage(servername, type, number, code, luadata)
+    table.insert(Global.socketMessages, { servername, type, number, code, luadata })
+end

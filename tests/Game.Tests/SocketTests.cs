@@ -1,0 +1,138 @@
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using SELVINO.NetSocket;
+using Xunit;
+
+public class SocketTests : GameTest
+{
+    TcpListener server = new TcpListener(IPAddress.Loopback, 0);
+    readonly MainSocket socket;
+    readonly int port;
+
+    public SocketTests()
+    {
+        socket = MainSocket.GetSocketByKey("game");
+        server.Start();
+        port = ((IPEndPoint)server.LocalEndpoint).Port;
+        socket.init("127.0.0.1", port, "ssid");
+    }
+
+    TcpClient Accept()
+    {
+        System.Threading.Tasks.Task<TcpClient> accept = server.AcceptTcpClientAsync();
+        Assert.True(accept.Wait(5000), "no connection");
+        return accept.Result;
+    }
+
+    public override void Dispose()
+    {
+        MainSocket.CloseAndClear();
+        server.Stop();
+        base.Dispose();
+    }
+
+    static string Read(TcpClient peer, int length)
+    {
+        peer.ReceiveTimeout = 5000;
+        byte[] buffer = new byte[length];
+        int read = 0, n = 1;
+        while (read < length && n > 0)
+        {
+            read += n = peer.GetStream().Read(buffer, read, length - read);
+        }
+        return Encoding.UTF8.GetString(buffer, 0, read);
+    }
+
+    static void Write(TcpClient peer, string text)
+    {
+        peer.GetStream().Write(Encoding.UTF8.GetBytes(text));
+        Thread.Sleep(50);
+    }
+
+    object[] Messages()
+    {
+        return Lua("local m = Global.socketMessages return #m, table.unpack(m[#m] or {})");
+    }
+
+    [Fact]
+    public void HeldMessageGoesAfterTheLoginOnceConnectedAndRepliesReachLua()
+    {
+        socket.Accinfo = "acc";
+        socket.SendMessage("B5 hello");
+        TcpClient peer = Accept();
+        Assert.Equal("A01 accB5 hello", Read(peer, 15));
+        Write(peer, "A12 0 hi&nbspall");
+        Write(peer, "A1 0 x");
+        Write(peer, "Ax 0 y");
+        RunUntil(() => (double)Messages()[0] > 0);
+        Frames(3);
+        Assert.Equal(new object[] { 1.0, "game", "A", 12.0, 0.0, "hi all" }, Messages());
+        peer.Close();
+    }
+
+    [Fact]
+    public void RefusedConnectReachesLuaAndLeavesTheSocketClosed()
+    {
+        server.Stop();
+        socket.SendMessage("B1 x");
+        RunUntil(() => (double)Messages()[0] > 0);
+        Assert.Equal(new object[] { 1.0, "game", "SocketException", 0.0, 0.0, "ConnectionRefused" }, Messages());
+        Assert.Equal(SocketState.Closed, socket.State);
+    }
+
+    [Fact]
+    public void MessageWithoutReplyIsSentAgainAfterTheServerCloses()
+    {
+        socket.SendMessage("B7 ask");
+        TcpClient first = Accept();
+        Assert.Equal("B7 ask", Read(first, 6));
+        first.Close();
+        TcpClient second = Accept();
+        Assert.Equal("B7 ask", Read(second, 6));
+        second.Close();
+    }
+
+    [Fact]
+    public void SixMessagesAreHeldWhileTheLinkIsDown()
+    {
+        server.Stop();
+        for (int i = 1; i <= 7; i++)
+        {
+            socket.SendMessage("C" + i + " m");
+        }
+        RunUntil(() => (double)Messages()[0] > 0);
+        server = new TcpListener(IPAddress.Loopback, port);
+        server.Start();
+        socket.SendMessage("C8 m");
+        TcpClient peer = Accept();
+        Assert.Equal("C1 mC2 mC3 mC4 mC5 mC6 m", Read(peer, 24));
+        Thread.Sleep(200);
+        Assert.Equal(0, peer.Available);
+        peer.Close();
+    }
+
+    [Fact]
+    public void CloseAndClearClosesEverySocket()
+    {
+        socket.SendMessage("B1 x");
+        TcpClient peer = Accept();
+        Read(peer, 4);
+        Write(peer, "B12 0 ok");
+        RunUntil(() => (double)Messages()[0] > 0);
+        MainSocket.CloseAndClear();
+        Assert.True(peer.Client.Poll(2000000, SelectMode.SelectRead) && peer.Available == 0);
+        Assert.Equal(SocketState.Closed, socket.State);
+        Assert.NotSame(socket, MainSocket.GetSocketByKey("game"));
+    }
+
+    [Fact]
+    public void TraceLogsOnlyWhenOutputIsOn()
+    {
+        Trace.bOutput = true;
+        Assert.Contains("a1True\n", Capture(() => Trace.log("a", 1, true)));
+        Trace.bOutput = false;
+        Assert.DoesNotContain("a1True", Capture(() => Trace.log("a", 1, true)));
+    }
+}
