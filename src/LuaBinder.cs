@@ -11,6 +11,8 @@ public static class LuaBinder
         L.BeginModule("UnityEngine");
         UnityEngine_AnimationBlendModeWrap.Register(L);
         L.EndModule();
+        MyIAPManagerWrap.Register(L);
+        VelrovoBillingWrap.Register(L);
         L.EndModule();
     }
 }

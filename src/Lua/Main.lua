@@ -27,3 +27,9 @@ Global.socketMessages = {}
 function Global.OnSocketMessage(servername, type, number, code, luadata)
     table.insert(Global.socketMessages, { servername, type, number, code, luadata })
 end
+
+-- A purchase's outcome: bought, failed or restored.
+Global.purchaseResults = {}
+function Global.OnPurchaseResult(id, success, message)
+    table.insert(Global.purchaseResults, { id, success, message })
+end
