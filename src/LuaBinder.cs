@@ -13,6 +13,7 @@ public static class LuaBinder
         L.EndModule();
         MyIAPManagerWrap.Register(L);
         VelrovoBillingWrap.Register(L);
+        UParticleSystemWrap.Register(L);
         L.EndModule();
     }
 }

@@ -470,6 +470,26 @@ namespace UnityEngine
             this.z = z;
         }
 
+        public float magnitude
+        {
+            get { return (float)Math.Sqrt(x * x + y * y + z * z); }
+        }
+
+        public static Vector3 operator +(Vector3 a, Vector3 b)
+        {
+            return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
+        }
+
+        public static Vector3 operator -(Vector3 a, Vector3 b)
+        {
+            return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
+        }
+
+        public static Vector3 operator *(Vector3 a, float d)
+        {
+            return new Vector3(a.x * d, a.y * d, a.z * d);
+        }
+
         public override string ToString()
         {
             return string.Format(CultureInfo.InvariantCulture, "({0}, {1}, {2})", x, y, z);
@@ -528,6 +548,29 @@ namespace UnityEngine
         public void Stop()
         {
             isStopped = true;
+        }
+    }
+
+    public class LineRenderer : Component
+    {
+        private Vector3[] positions = new Vector3[0];
+        public float startWidth, endWidth;
+        public Color startColor = Color.white, endColor = Color.white;
+
+        public int positionCount
+        {
+            get { return positions.Length; }
+            set { Array.Resize(ref positions, value); }
+        }
+
+        public void SetPosition(int index, Vector3 position)
+        {
+            positions[index] = position;
+        }
+
+        public Vector3 GetPosition(int index)
+        {
+            return positions[index];
         }
     }
 
