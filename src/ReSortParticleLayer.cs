@@ -63,8 +63,8 @@ public class ReSortParticleLayer : MonoBehaviour
         {
             return;
         }
-        // Sorting is re-applied when the parent's layer or order changes. This path always sets
-        // particles to order plus one.
+        // Sorting is re-applied, by the same rules as in Start, when the parent's layer or order
+        // changes.
         if (LayerName != m_ParentCanvas.sortingLayerName || m_ParentCanvas.sortingOrder != OrderInLayer)
         {
             LayerName = m_ParentCanvas.sortingLayerName;
@@ -73,7 +73,7 @@ public class ReSortParticleLayer : MonoBehaviour
             foreach (ParticleSystemRenderer particle in m_ParticleList)
             {
                 particle.sortingLayerName = LayerName;
-                particle.sortingOrder = OrderInLayer + 1;
+                particle.sortingOrder = or == 1 ? OrderInLayer + 1 : OrderInLayer;
             }
 
             foreach (GameObject obj in m_CoverObjList)

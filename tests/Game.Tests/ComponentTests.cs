@@ -89,7 +89,7 @@ public class ComponentTests : EngineTest
         Assert.Equal(12, coverCanvas.sortingOrder);
         canvas.sortingOrder = 20;
         Frames();
-        Assert.Equal(21, particle.sortingOrder);
+        Assert.Equal(particleOrder + 10, particle.sortingOrder);
         Assert.Equal(22, coverCanvas.sortingOrder);
     }
 
