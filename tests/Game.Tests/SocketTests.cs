@@ -56,19 +56,33 @@ public class SocketTests : GameTest
         return Lua("local m = Global.socketMessages return #m, table.unpack(m[#m] or {})");
     }
 
+    /// <summary>Holds the messages while the server is down, then brings it up and reconnects.</summary>
+    TcpClient HoldThenConnect(params string[] messages)
+    {
+        server.Stop();
+        foreach (string message in messages)
+        {
+            socket.SendMessage(message);
+        }
+        RunUntil(() => (double)Messages()[0] > 0 && socket.State == SocketState.Closed);
+        server = new TcpListener(IPAddress.Loopback, port);
+        server.Start();
+        socket.PutongConnect();
+        return Accept();
+    }
+
     [Fact]
     public void HeldMessageGoesAfterTheLoginOnceConnectedAndRepliesReachLua()
     {
         socket.Accinfo = "acc";
-        socket.SendMessage("B5 hello");
-        TcpClient peer = Accept();
+        TcpClient peer = HoldThenConnect("B5 hello");
         Assert.Equal("A01 accB5 hello", Read(peer, 15));
         Write(peer, "A12 0 hi&nbspall");
         Write(peer, "A1 0 x");
         Write(peer, "Ax 0 y");
-        RunUntil(() => (double)Messages()[0] > 0);
+        RunUntil(() => (double)Messages()[0] > 1);
         Frames(3);
-        Assert.Equal(new object[] { 1.0, "game", "A", 12.0, 0.0, "hi all" }, Messages());
+        Assert.Equal(new object[] { 2.0, "game", "A", 12.0, 0.0, "hi all" }, Messages());
         peer.Close();
     }
 
@@ -97,16 +111,7 @@ public class SocketTests : GameTest
     [Fact]
     public void SixMessagesAreHeldWhileTheLinkIsDown()
     {
-        server.Stop();
-        for (int i = 1; i <= 7; i++)
-        {
-            socket.SendMessage("C" + i + " m");
-        }
-        RunUntil(() => (double)Messages()[0] > 0);
-        server = new TcpListener(IPAddress.Loopback, port);
-        server.Start();
-        socket.SendMessage("C8 m");
-        TcpClient peer = Accept();
+        TcpClient peer = HoldThenConnect("C1 m", "C2 m", "C3 m", "C4 m", "C5 m", "C6 m", "C7 m");
         Assert.Equal("C1 mC2 mC3 mC4 mC5 mC6 m", Read(peer, 24));
         Thread.Sleep(200);
         Assert.Equal(0, peer.Available);
