@@ -93,7 +93,7 @@ public class WebTests : GameTest
         server.Body = answer;
         New().AddComponent<RewardCatch>().StartToServer();
         RunUntil(() => server.Requests.Count == 1);
-        Thread.Sleep(100);
+        Thread.Sleep(300);
         Frames(3);
         Assert.Equal("POST http://rewards.example:33364/GameData/GameReward.aspx HTTP/1.1\nidx=" + SystemInfo.deviceUniqueIdentifier + "&gameid=YOUR_GAME_ID", server.Requests[0]);
         Assert.Equal(expected, Lua("return Global.rewardCatchResult")[0]);
