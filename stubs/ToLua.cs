@@ -112,18 +112,18 @@ return err, wrap, index, newindex";
 
         public object[] DoString(string chunk, string chunkName = "LuaState.DoString")
         {
-            return Run(L.LoadString(chunk, chunkName), -1);
+            return Run(L.LoadString(chunk, chunkName));
         }
 
         public object[] DoFile(string fileName)
         {
-            return Run(L.LoadFile(fileName), -1);
+            return Run(L.LoadFile(fileName));
         }
 
-        object[] Run(LuaStatus loaded, int results)
+        object[] Run(LuaStatus loaded)
         {
             int top = L.GetTop() - 1;
-            if (loaded == LuaStatus.OK && L.PCall(0, results, 0) == LuaStatus.OK)
+            if (loaded == LuaStatus.OK && L.PCall(0, -1, 0) == LuaStatus.OK)
             {
                 return Results(top);
             }
@@ -428,7 +428,7 @@ return err, wrap, index, newindex";
             return Lua.FromIntPtr(L);
         }
 
-        static LuaException ArgError(Lua l, int narg, string expected)
+        internal static LuaException ArgError(Lua l, int narg, string expected)
         {
             return new LuaException(string.Format("bad argument #{0} ({1} expected, got {2})", narg, expected, l.TypeName(l.Type(narg))));
         }
@@ -534,7 +534,7 @@ return err, wrap, index, newindex";
             }
             if (!l.IsStringOrNumber(stackPos))
             {
-                throw new LuaException(string.Format("bad argument #{0} (string expected, got {1})", stackPos, l.TypeName(l.Type(stackPos))));
+                throw LuaDLL.ArgError(l, stackPos, "string");
             }
             return l.ToString(stackPos, false);
         }
@@ -544,7 +544,7 @@ return err, wrap, index, newindex";
             Lua l = Lua.FromIntPtr(L);
             if (!l.IsNil(stackPos) && !l.IsTable(stackPos))
             {
-                throw new LuaException(string.Format("bad argument #{0} (table expected, got {1})", stackPos, l.TypeName(l.Type(stackPos))));
+                throw LuaDLL.ArgError(l, stackPos, "table");
             }
             return (LuaTable)LuaState.Get(L).ToVar(l, stackPos);
         }
