@@ -109,6 +109,27 @@ public class SocketTests : GameTest
     }
 
     [Fact]
+    public void CloseAfterAMessageWithoutReplyResendsItOnceOnTheNewConnection()
+    {
+        socket.Accinfo = "acc";
+        TcpClient peer = HoldThenConnect("L14 bye");
+        Read(peer, 14);
+        for (int round = 0; round < 20; round++)
+        {
+            socket.close();
+            peer.Close();
+            peer = Accept();
+            string got = Read(peer, 14);
+            Assert.Contains("A01 acc", got);
+            Assert.Contains("L14 bye", got);
+            Thread.Sleep(50);
+            Assert.Equal(0, peer.Available);
+        }
+        Write(peer, "L14 0 ok");
+        peer.Close();
+    }
+
+    [Fact]
     public void SixMessagesAreHeldWhileTheLinkIsDown()
     {
         TcpClient peer = HoldThenConnect("C1 m", "C2 m", "C3 m", "C4 m", "C5 m", "C6 m", "C7 m");

@@ -58,12 +58,16 @@ namespace SELVINO.NetSocket
                 }
                 catch (Exception e)
                 {
-                    if (socket == s && state == SocketState.Connecting)
+                    lock (this)
                     {
+                        if (socket != s || state != SocketState.Connecting)
+                        {
+                            return;
+                        }
                         s.Close();
                         SetState(SocketState.Closed);
-                        RaiseError("Socket Connect", e);
                     }
+                    RaiseError("Socket Connect", e);
                     return;
                 }
                 SetState(SocketState.Connected);
@@ -93,15 +97,15 @@ namespace SELVINO.NetSocket
             }
             catch (Exception e)
             {
-                if (socket == s && state != SocketState.Closed)
+                lock (this)
                 {
-                    RaiseError("Socket Receive", e);
+                    if (socket == s && state != SocketState.Closed)
+                    {
+                        RaiseError("Socket Receive", e);
+                    }
                 }
             }
-            if (socket == s)
-            {
-                Close("closed by the server");
-            }
+            Close(s, "closed by the server");
         }
 
         public void Send(string message)
@@ -122,14 +126,22 @@ namespace SELVINO.NetSocket
         /// </summary>
         public void Close(string reason)
         {
+            Close(socket, reason);
+        }
+
+        /// <summary>
+        /// Does nothing once a newer socket has replaced s, so an ended loop cannot close the next link.
+        /// </summary>
+        private void Close(Socket s, string reason)
+        {
             lock (this)
             {
-                if (state == SocketState.Closed)
+                if (socket != s || state == SocketState.Closed)
                 {
                     return;
                 }
                 SetState(SocketState.Closed);
-                socket.Close();
+                s.Close();
             }
             if (Disconnected != null)
             {
