@@ -428,9 +428,9 @@ return err, wrap, index, newindex";
             return Lua.FromIntPtr(L);
         }
 
-        internal static LuaException ArgError(Lua l, int narg, string expected)
+        internal static LuaException ArgError(Lua l, int narg, string expected, string got = null)
         {
-            return new LuaException(string.Format("bad argument #{0} ({1} expected, got {2})", narg, expected, l.TypeName(l.Type(narg))));
+            return new LuaException(string.Format("bad argument #{0} ({1} expected, got {2})", narg, expected, got ?? l.TypeName(l.Type(narg))));
         }
 
         public static double luaL_checknumber(IntPtr L, int narg)
@@ -515,7 +515,7 @@ return err, wrap, index, newindex";
             Lua l = Lua.FromIntPtr(L);
             if (o == null ? !l.IsNil(stackPos) : !type.IsInstanceOfType(o))
             {
-                throw new LuaException(string.Format("bad argument #{0} ({1} expected, got {2})", stackPos, type.FullName, o == null ? l.TypeName(l.Type(stackPos)) : o.GetType().FullName));
+                throw LuaDLL.ArgError(l, stackPos, type.FullName, o == null ? null : o.GetType().FullName);
             }
             return o;
         }
