@@ -192,7 +192,15 @@ public class MainSocket
         }
         catch (Exception)
         {
-            IPHostEntry ipHostInfo = Dns.GetHostEntry(this.address);
+            IPHostEntry ipHostInfo = null;
+            try
+            {
+                ipHostInfo = Dns.GetHostEntry(this.address);
+            }
+            catch (Exception)
+            {
+                // Offline, or the name does not resolve: the address from an earlier connect stays.
+            }
             if (ipHostInfo != null)
             {
                 IPAddress[] address = ipHostInfo.AddressList;

@@ -130,6 +130,21 @@ public class SocketTests : GameTest
     }
 
     [Fact]
+    public void HostNameThatDoesNotResolveReusesTheEarlierAddress()
+    {
+        socket.SendMessage("B1 x");
+        TcpClient peer = Accept();
+        Read(peer, 4);
+        Write(peer, "B12 0 ok");
+        RunUntil(() => (double)Messages()[0] > 0);
+        socket.close();
+        peer.Close();
+        socket.init("no such host", port, "ssid");
+        socket.SendMessage("B2 y");
+        Assert.Equal("B2 y", Read(Accept(), 4));
+    }
+
+    [Fact]
     public void SixMessagesAreHeldWhileTheLinkIsDown()
     {
         TcpClient peer = HoldThenConnect("C1 m", "C2 m", "C3 m", "C4 m", "C5 m", "C6 m", "C7 m");
