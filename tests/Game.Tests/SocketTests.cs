@@ -141,7 +141,10 @@ public class SocketTests : GameTest
         peer.Close();
         socket.init("no such host", port, "ssid");
         socket.SendMessage("B2 y");
-        Assert.Equal("B2 y", Read(Accept(), 4));
+        peer = Accept();
+        Assert.Equal("B2 y", Read(peer, 4));
+        Write(peer, "B12 0 ok");
+        RunUntil(() => (double)Messages()[0] > 1);
     }
 
     [Fact]
