@@ -48,7 +48,9 @@ public class DeviceLocale
         string cc = string.Empty;
         string ccInOS = string.Empty;
         Debug.Log(string.Format(@"===1111=========================Country Code in OS = {0}", ccInOS));
-        AndroidJavaObject obj = new AndroidJavaObject("android.telephony.TelephonyManager");
+        // TelephonyManager has no public constructor; it is the activity's "phone" system service.
+        AndroidJavaObject activity = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
+        AndroidJavaObject obj = activity.Call<AndroidJavaObject>("getSystemService", "phone");
         // Replaces the 'kr' default with whatever getNetworkCountryIso returns, which may be
         // empty.
         country = obj.Call<string>("getNetworkCountryIso");

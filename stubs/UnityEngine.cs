@@ -677,20 +677,43 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Device stand-in for Android's Java classes: only TelephonyManager.getNetworkCountryIso,
-    /// which answers the current culture's region.
+    /// Device stand-in for Android's Java classes: only UnityPlayer.currentActivity, its "phone"
+    /// system service, and that TelephonyManager's getNetworkCountryIso, which answers the current
+    /// culture's region. As on a device, TelephonyManager has no constructor an app can call.
     /// </summary>
     public class AndroidJavaObject
     {
         private readonly string className;
 
-        public AndroidJavaObject(string className, params object[] args)
+        public AndroidJavaObject(string className, params object[] args) : this(false, className)
+        {
+            if (className == "android.telephony.TelephonyManager")
+            {
+                throw new Exception("java.lang.NoSuchMethodError: no constructor in " + className);
+            }
+        }
+
+        // An object the system hands out, such as a system service.
+        private AndroidJavaObject(bool system, string className)
         {
             this.className = className;
         }
 
+        public T GetStatic<T>(string fieldName)
+        {
+            if (className == "com.unity3d.player.UnityPlayer" && fieldName == "currentActivity")
+            {
+                return (T)(object)new AndroidJavaObject(true, "com.unity3d.player.UnityPlayerActivity");
+            }
+            throw new Exception("java.lang.NoSuchFieldError: " + className + "." + fieldName);
+        }
+
         public T Call<T>(string methodName, params object[] args)
         {
+            if (className == "com.unity3d.player.UnityPlayerActivity" && methodName == "getSystemService" && "phone".Equals(args[0]))
+            {
+                return (T)(object)new AndroidJavaObject(true, "android.telephony.TelephonyManager");
+            }
             if (className == "android.telephony.TelephonyManager" && methodName == "getNetworkCountryIso")
             {
                 CultureInfo culture = CultureInfo.CurrentCulture;
@@ -698,6 +721,13 @@ namespace UnityEngine
                 return (T)(object)region;
             }
             throw new Exception("java.lang.NoSuchMethodError: " + className + "." + methodName);
+        }
+    }
+
+    public class AndroidJavaClass : AndroidJavaObject
+    {
+        public AndroidJavaClass(string className) : base(className)
+        {
         }
     }
 }
