@@ -119,6 +119,7 @@ public class MoreGamePromotion : MonoBehaviour {
 			Debug.Log(verWWW.downloadHandler.text);
 			callback(verWWW.downloadHandler.text);
 		}
+		verWWW.Dispose();
 	}
 
 	/// <summary>

@@ -113,7 +113,7 @@ namespace UnityEngine.Networking
         public string text { get; internal set; }
     }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         public string url;
         /// <summary>Seconds; 0 for no limit.</summary>
@@ -134,5 +134,10 @@ namespace UnityEngine.Networking
         public bool isError { get { return task.Result.error != null; } }
 
         public DownloadHandler downloadHandler { get { return new DownloadHandler { text = task.Result.text }; } }
+
+        /// <summary>Nothing to release here: Send's HTTP client is released when the request ends.</summary>
+        public void Dispose()
+        {
+        }
     }
 }
