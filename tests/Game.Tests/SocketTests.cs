@@ -71,6 +71,18 @@ public class SocketTests : GameTest
         return Accept();
     }
 
+    /// <summary>Sends the message on a new connection, answers it and waits for the answer in Lua.</summary>
+    TcpClient SendAndAnswer(string message)
+    {
+        double before = (double)Messages()[0];
+        socket.SendMessage(message);
+        TcpClient peer = Accept();
+        Assert.Equal(message, Read(peer, message.Length));
+        Write(peer, "B12 0 ok");
+        RunUntil(() => (double)Messages()[0] > before);
+        return peer;
+    }
+
     [Fact]
     public void HeldMessageGoesAfterTheLoginOnceConnectedAndRepliesReachLua()
     {
@@ -132,19 +144,11 @@ public class SocketTests : GameTest
     [Fact]
     public void HostNameThatDoesNotResolveReusesTheEarlierAddress()
     {
-        socket.SendMessage("B1 x");
-        TcpClient peer = Accept();
-        Read(peer, 4);
-        Write(peer, "B12 0 ok");
-        RunUntil(() => (double)Messages()[0] > 0);
+        TcpClient peer = SendAndAnswer("B1 x");
         socket.close();
         peer.Close();
         socket.init("no such host", port, "ssid");
-        socket.SendMessage("B2 y");
-        peer = Accept();
-        Assert.Equal("B2 y", Read(peer, 4));
-        Write(peer, "B12 0 ok");
-        RunUntil(() => (double)Messages()[0] > 1);
+        SendAndAnswer("B2 y");
     }
 
     [Fact]
@@ -160,11 +164,7 @@ public class SocketTests : GameTest
     [Fact]
     public void CloseAndClearClosesEverySocket()
     {
-        socket.SendMessage("B1 x");
-        TcpClient peer = Accept();
-        Read(peer, 4);
-        Write(peer, "B12 0 ok");
-        RunUntil(() => (double)Messages()[0] > 0);
+        TcpClient peer = SendAndAnswer("B1 x");
         MainSocket.CloseAndClear();
         Assert.True(peer.Client.Poll(2000000, SelectMode.SelectRead) && peer.Available == 0);
         Assert.Equal(SocketState.Closed, socket.State);
