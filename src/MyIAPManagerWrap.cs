@@ -90,7 +90,7 @@ public class MyIAPManagerWrap
             LuaInterface.ToLua.CheckArgsCount(L, 0);
             MyIAPManager o = MyIAPManager.GetInstance();
             // The result is pushed as a UnityEngine.Object, the same way get_Instance pushes it.
-            LuaInterface.ToLua.Push(L, (UnityEngine.Object)o);
+            LuaInterface.ToLua.Push(L, o);
             return 1;
         }
         catch (System.Exception e)
@@ -214,7 +214,7 @@ public class MyIAPManagerWrap
     {
         try
         {
-            LuaInterface.ToLua.Push(L, (UnityEngine.Object)MyIAPManager.Instance);
+            LuaInterface.ToLua.Push(L, MyIAPManager.Instance);
             return 1;
         }
         catch (System.Exception e)

@@ -3,17 +3,14 @@
 /// read-write m_Pre, m_Num and m_Color.
 /// </summary>
 public class UIHelper_AdTimesContentWrap {
-	public UIHelper_AdTimesContentWrap() {
-	}
-
 	public static void Register(LuaInterface.LuaState L) {
 		L.BeginClass(typeof(UIHelper.AdTimesContent), typeof(UnityEngine.MonoBehaviour), null);
-		L.RegFunction("SetProgress", (LuaInterface.LuaCSFunction)SetProgress);
-		L.RegFunction("__eq", (LuaInterface.LuaCSFunction)op_Equality);
-		L.RegFunction("__tostring", (LuaInterface.LuaCSFunction)LuaInterface.ToLua.op_ToString);
-		L.RegVar("m_Pre", (LuaInterface.LuaCSFunction)get_m_Pre, (LuaInterface.LuaCSFunction)set_m_Pre);
-		L.RegVar("m_Num", (LuaInterface.LuaCSFunction)get_m_Num, (LuaInterface.LuaCSFunction)set_m_Num);
-		L.RegVar("m_Color", (LuaInterface.LuaCSFunction)get_m_Color, (LuaInterface.LuaCSFunction)set_m_Color);
+		L.RegFunction("SetProgress", SetProgress);
+		L.RegFunction("__eq", op_Equality);
+		L.RegFunction("__tostring", LuaInterface.ToLua.op_ToString);
+		L.RegVar("m_Pre", get_m_Pre, set_m_Pre);
+		L.RegVar("m_Num", get_m_Num, set_m_Num);
+		L.RegVar("m_Color", get_m_Color, set_m_Color);
 		L.EndClass();
 	}
 
@@ -30,7 +27,7 @@ public class UIHelper_AdTimesContentWrap {
 		} catch (System.Exception e) {
 			// Exceptions are turned into a Lua error here rather than crossing the native
 			// boundary.
-			return LuaInterface.LuaDLL.toluaL_exception(L, e, null);
+			return LuaInterface.LuaDLL.toluaL_exception(L, e);
 		}
 	}
 
@@ -45,7 +42,7 @@ public class UIHelper_AdTimesContentWrap {
 			LuaInterface.LuaDLL.lua_pushboolean(L, o);
 			return 1;
 		} catch (System.Exception e) {
-			return LuaInterface.LuaDLL.toluaL_exception(L, e, null);
+			return LuaInterface.LuaDLL.toluaL_exception(L, e);
 		}
 	}
 
@@ -59,7 +56,7 @@ public class UIHelper_AdTimesContentWrap {
 			o = LuaInterface.ToLua.ToObject(L, 1);
 			UIHelper.AdTimesContent obj = (UIHelper.AdTimesContent)o;
 			UnityEngine.GameObject ret = obj.m_Pre;
-			LuaInterface.ToLua.Push(L, (UnityEngine.Object)ret);
+			LuaInterface.ToLua.Push(L, ret);
 			return 1;
 		} catch (System.Exception e) {
 			// A nil receiver gets a Lua-style index message; any other failure reports the

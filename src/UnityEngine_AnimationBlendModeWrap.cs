@@ -2,26 +2,23 @@
 /// Exposes AnimationBlendMode to Lua as a read-only enum with a conversion from numbers.
 /// </summary>
 public class UnityEngine_AnimationBlendModeWrap {
-	public UnityEngine_AnimationBlendModeWrap() {
-	}
-
 	public static void Register(LuaInterface.LuaState L) {
 		L.BeginEnum(typeof(UnityEngine.AnimationBlendMode));
-		L.RegVar("Blend", (LuaInterface.LuaCSFunction)get_Blend, null);
-		L.RegVar("Additive", (LuaInterface.LuaCSFunction)get_Additive, null);
-		L.RegFunction("IntToEnum", (LuaInterface.LuaCSFunction)IntToEnum);
+		L.RegVar("Blend", get_Blend, null);
+		L.RegVar("Additive", get_Additive, null);
+		L.RegFunction("IntToEnum", IntToEnum);
 		L.EndEnum();
 	}
 
 	[MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int get_Blend(System.IntPtr L) {
-		LuaInterface.ToLua.Push(L, (System.Enum)UnityEngine.AnimationBlendMode.Blend);
+		LuaInterface.ToLua.Push(L, UnityEngine.AnimationBlendMode.Blend);
 		return 1;
 	}
 
 	[MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int get_Additive(System.IntPtr L) {
-		LuaInterface.ToLua.Push(L, (System.Enum)UnityEngine.AnimationBlendMode.Additive);
+		LuaInterface.ToLua.Push(L, UnityEngine.AnimationBlendMode.Additive);
 		return 1;
 	}
 
@@ -32,7 +29,7 @@ public class UnityEngine_AnimationBlendModeWrap {
 		// The cast does not check range, so a number matching no named mode still yields an enum
 		// value.
 		UnityEngine.AnimationBlendMode o = (UnityEngine.AnimationBlendMode)arg0;
-		LuaInterface.ToLua.Push(L, (System.Enum)o);
+		LuaInterface.ToLua.Push(L, o);
 		return 1;
 	}
 }
