@@ -129,7 +129,7 @@ public class MainSocket
             if(e.Function.Equals("Socket Connect")){
                 // This code is reported as "timeout", and every other connect error as
                 // "SocketException".
-                if((int)se.SocketErrorCode == 10060){
+                if(se.SocketErrorCode == SocketError.TimedOut){
                     Util.Log(Name + " Timeout " + Name + " " + client.State);
                     RealClose();
                     ZPackage pack = new ZPackage();

@@ -94,7 +94,7 @@ public class MoreGamePromotion : MonoBehaviour {
 	 void GetUrlInfo() {
 		// The local _url hides the static property. The os parameter is fixed to aos whatever the
 		// platform is.
-		var _url = string.Format("http://crosspromo.example/Notify/ExtNotify.aspx?os=aos&id={0}&country={1}&screen=col", Application.identifier,
+		var _url = string.Format("http://crosspromo.example/Notify/ExtNotify.aspx?" + VELROVO_CROSS_PROMOTION_AOS_URL, Application.identifier,
 			DeviceLocale.GetCountry());
 
 		StartCoroutine(SendGet(_url, callBacks));
@@ -203,9 +203,7 @@ public class MoreGamePromotion : MonoBehaviour {
 	/// </summary>
 	private static void OpenStore() {
 		// _ids is null unless something else sets it. Nothing shown here assigns it.
-		var ids = _ids;
-
-		AndroidLocalNotification.Instance.OpenPlayStore(ids);
+		AndroidLocalNotification.Instance.OpenPlayStore(_ids);
 	}
 
 	//종료 버튼.

@@ -36,6 +36,6 @@ public class Trace
 			temp2 += one;
 		}
 		
-		DebugSocket.GetInstance().SendMessage(temp2 as string);
+		DebugSocket.GetInstance().SendMessage(temp2);
 	}
 }

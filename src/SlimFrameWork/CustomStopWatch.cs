@@ -38,9 +38,8 @@ namespace SlimFrameWork
         /// </summary>
         public static void Start(int id)
         {
-            bool needaddnew = true;
             // Passing true means a missing id gets a new timer here, so watch is never null below.
-            Stopwatch watch = GetWatch(id, needaddnew);
+            Stopwatch watch = GetWatch(id, true);
             if (watch.IsRunning)
             {
                 UnityEngine.Debug.LogWarning(id + "计时器已经在运行请先停止并Reset或者换一个新的ID！ ");
@@ -57,8 +56,7 @@ namespace SlimFrameWork
 
         public static void Stop(int id)
         {
-            bool needaddnew = false;
-            Stopwatch watch = GetWatch(id, needaddnew);
+            Stopwatch watch = GetWatch(id, false);
             if (watch == null)
             {
                 UnityEngine.Debug.LogWarning(id + " don't even existed!----in Stop function");
