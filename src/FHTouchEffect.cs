@@ -3,11 +3,11 @@ using UnityEngine;
 public class FHTouchEffect : MonoBehaviour
 {
 
-    private ParticleSystem m_Paticle;
+    private ParticleSystem m_Particle;
 
     void Start()
     {
-        m_Paticle = GetComponent<ParticleSystem>();
+        m_Particle = GetComponent<ParticleSystem>();
     }
 	
 	// Update is called once per frame
@@ -15,7 +15,7 @@ public class FHTouchEffect : MonoBehaviour
     {
         // Destroys the whole GameObject once the particle system stops, so every touch effect
         // removes itself when it finishes.
-        if (m_Paticle.isStopped)
+        if (m_Particle.isStopped)
         {
             Destroy(this.gameObject);
         }

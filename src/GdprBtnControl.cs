@@ -14,8 +14,8 @@ public class GdprBtnControl : MonoBehaviour
 		btn.onClick.AddListener (delegate {
 			GameObject gdpr = GameObject.Find ("GDPR");
 			if (gdpr) {
-				GDPRManager gdprManger = gdpr.GetComponent<GDPRManager> ();
-				gdprManger.CheckGDPR ();
+				GDPRManager gdprManager = gdpr.GetComponent<GDPRManager> ();
+				gdprManager.CheckGDPR ();
 			}
 		});
 	}

@@ -10,7 +10,7 @@ public class JaShowSpecialImage : MonoBehaviour
     public Sprite jaSprite;
     private Sprite orgSprite;
     private Image image;
-    private bool canContains = false;
+    private bool canSwap = false;
 
     private string lan = string.Empty;
 
@@ -25,7 +25,7 @@ public class JaShowSpecialImage : MonoBehaviour
         }
         // Keeps the original sprite so leaving Japanese can restore it.
         orgSprite = image.sprite;
-        canContains = true;
+        canSwap = true;
         //确保语言库能获取到语言 语言库先加载
         lan = LTLocalization.GetLanguage();
         if (string.Equals(lan, "JA".ToLower()))
@@ -37,7 +37,7 @@ public class JaShowSpecialImage : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (!canContains)
+        if (!canSwap)
         {
             return;
         }

@@ -133,8 +133,8 @@ public class MoreGamePromotion : MonoBehaviour {
 			return;
 		try {
 			//Json 파싱부분
-			var natToJson = JsonUtility.FromJson<jsoninfo>(str);
-			var noticnt = natToJson.notilistcnt;
+			var promotionInfo = JsonUtility.FromJson<jsoninfo>(str);
+			var noticnt = promotionInfo.notilistcnt;
 
 			Debug.LogError(string.Format("promotion res={0},notilistcnt={1}", str, noticnt));
 
@@ -188,8 +188,8 @@ public class MoreGamePromotion : MonoBehaviour {
 				var promotionTex = wwwTexture.texture;
 				// The rect is a fixed 480x800. Sprite.Create throws if the texture is smaller than
 				// that, and the catch below handles that case.
-				var Spr = Sprite.Create(promotionTex, new Rect(0, 0, 480, 800), Vector2.zero);
-				promotionImage.sprite = Spr;
+				var sprite = Sprite.Create(promotionTex, new Rect(0, 0, 480, 800), Vector2.zero);
+				promotionImage.sprite = sprite;
 			} catch (Exception) {
 				DestroySelf();
 

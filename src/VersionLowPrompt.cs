@@ -19,30 +19,30 @@ public class VersionLowPrompt : MonoBehaviour
     {
         //初始化界面
         Dictionary<string, string> titleDict = new Dictionary<string, string>();
-        titleDict.Add(MyStruct.LANGUAGE_KOREA.ToLower(), "알림");//韩
-        titleDict.Add(MyStruct.LANGUAGE_ENGLISH.ToLower(), "Hint");//英
-        titleDict.Add(MyStruct.LANGUAGE_JAPANESE.ToLower(), "お知らせ");
-        titleDict.Add(MyStruct.LANGUAGE_TAIWAN.ToLower(), "提示");
-        titleDict.Add(MyStruct.LANGUAGE_CHINESE.ToLower(), "提示");
-        titleDict.Add(MyStruct.LANGUAGE_FRENCH.ToLower(), "Notification");
-        titleDict.Add(MyStruct.LANGUAGE_GERMAN.ToLower(), "Benachrichtigung");
-        titleDict.Add(MyStruct.LANGUAGE_INDONESIA.ToLower(), "Pemberitahuan");
-        titleDict.Add(MyStruct.LANGUAGE_THAILAND.ToLower(), "ประกาศ");//泰
+        titleDict.Add(LanguageCode.LANGUAGE_KOREA.ToLower(), "알림");//韩
+        titleDict.Add(LanguageCode.LANGUAGE_ENGLISH.ToLower(), "Hint");//英
+        titleDict.Add(LanguageCode.LANGUAGE_JAPANESE.ToLower(), "お知らせ");
+        titleDict.Add(LanguageCode.LANGUAGE_TAIWAN.ToLower(), "提示");
+        titleDict.Add(LanguageCode.LANGUAGE_CHINESE.ToLower(), "提示");
+        titleDict.Add(LanguageCode.LANGUAGE_FRENCH.ToLower(), "Notification");
+        titleDict.Add(LanguageCode.LANGUAGE_GERMAN.ToLower(), "Benachrichtigung");
+        titleDict.Add(LanguageCode.LANGUAGE_INDONESIA.ToLower(), "Pemberitahuan");
+        titleDict.Add(LanguageCode.LANGUAGE_THAILAND.ToLower(), "ประกาศ");//泰
 
         // Indexing throws KeyNotFoundException if GetLanguage returns a code not in this table, so
         // it must return one of these nine keys in lower case.
         m_title.text = titleDict[Localization.LTLocalization.GetLanguage()];
 
         Dictionary<string, string> contentDict = new Dictionary<string, string>();
-        contentDict.Add(MyStruct.LANGUAGE_KOREA.ToLower(), "현재 버전이 너무 낮습니다. 저장소로 이동하여 최신 버전을 다운로드하십시오.");//韩
-        contentDict.Add(MyStruct.LANGUAGE_ENGLISH.ToLower(), "The current version is too low, please go to the store to download the latest version");//英
-        contentDict.Add(MyStruct.LANGUAGE_JAPANESE.ToLower(), "The current version is too low, please go to the store to download the latest version");
-        contentDict.Add(MyStruct.LANGUAGE_TAIWAN.ToLower(), "當前版本過低，請前去商店下載最新版本");
-        contentDict.Add(MyStruct.LANGUAGE_CHINESE.ToLower(), "当前版本过低，请前去商店下载最新版本");
-        contentDict.Add(MyStruct.LANGUAGE_FRENCH.ToLower(), "The current version is too low, please go to the store to download the latest version");
-        contentDict.Add(MyStruct.LANGUAGE_GERMAN.ToLower(), "The current version is too low, please go to the store to download the latest version");
-        contentDict.Add(MyStruct.LANGUAGE_INDONESIA.ToLower(), "The current version is too low, please go to the store to download the latest version");
-        contentDict.Add(MyStruct.LANGUAGE_THAILAND.ToLower(), "The current version is too low, please go to the store to download the latest version");//泰
+        contentDict.Add(LanguageCode.LANGUAGE_KOREA.ToLower(), "현재 버전이 너무 낮습니다. 저장소로 이동하여 최신 버전을 다운로드하십시오.");//韩
+        contentDict.Add(LanguageCode.LANGUAGE_ENGLISH.ToLower(), "The current version is too low, please go to the store to download the latest version");//英
+        contentDict.Add(LanguageCode.LANGUAGE_JAPANESE.ToLower(), "The current version is too low, please go to the store to download the latest version");
+        contentDict.Add(LanguageCode.LANGUAGE_TAIWAN.ToLower(), "當前版本過低，請前去商店下載最新版本");
+        contentDict.Add(LanguageCode.LANGUAGE_CHINESE.ToLower(), "当前版本过低，请前去商店下载最新版本");
+        contentDict.Add(LanguageCode.LANGUAGE_FRENCH.ToLower(), "The current version is too low, please go to the store to download the latest version");
+        contentDict.Add(LanguageCode.LANGUAGE_GERMAN.ToLower(), "The current version is too low, please go to the store to download the latest version");
+        contentDict.Add(LanguageCode.LANGUAGE_INDONESIA.ToLower(), "The current version is too low, please go to the store to download the latest version");
+        contentDict.Add(LanguageCode.LANGUAGE_THAILAND.ToLower(), "The current version is too low, please go to the store to download the latest version");//泰
 
 
         // Same lookup as the title: both tables must hold exactly the same set of language keys,
@@ -81,7 +81,7 @@ public class VersionLowPrompt : MonoBehaviour
     /// <summary>
     /// Language codes used as dictionary keys; they are only compared after ToLower.
     /// </summary>
-    private struct MyStruct
+    private struct LanguageCode
     {
         public const string LANGUAGE_KOREA = "KR";
         public const string LANGUAGE_ENGLISH = "EN";
